@@ -1,0 +1,89 @@
+/*
+ * Offers a returning player a coin reward on the resume screen. Take It adds the reward after an
+ * interstitial ad, while x2 starts a rewarded video and x2Completed adds double. Both paths save
+ * and then load the main scene.
+ */
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+
+
+public class ResumeController : MvcBehaviour
+{
+    double rewardCoins;
+
+    [SerializeField]
+    Text coinsText;
+
+    [SerializeField]
+    Button takeItButton, x2Button;
+
+    void Awake()
+    {
+        // For example, 5000 coins at 10 per second gives 500. With currentLevel 3, the integer
+        // Range(1, 5) picks a divisor from 1 to 4.
+        double coinsOffline = DataManager.instance.data.totalCoins / DataManager.instance.data.coinsPerSecond;
+
+        double c = coinsOffline / Random.Range(1, 2 + DataManager.instance.data.currentLevel);
+
+        if (c < 100)
+        {
+            // A reward below 100 is replaced by a random whole number from 50 to 99.
+            c = Random.Range(50, 100);
+        }
+
+        if(c <= 0)
+        {
+            c = 1;
+        }
+
+        rewardCoins = MyUtils.RoundUp(c, 2);
+
+        coinsText.text = MyUtils.toString(rewardCoins);
+    }
+
+    void Start()
+    {
+        takeItButton.onClick.AddListener(
+        () =>
+        {
+            takeIt();
+        }
+        );
+
+        x2Button.onClick.AddListener(
+        () =>
+        {
+            x2();
+        }
+        );
+    }
+
+    void takeIt()
+    {
+        StubManager.instance.ads.showInterstitial();
+
+        DataManager.instance.data.totalCoins += rewardCoins;
+
+        DataManager.instance.Save();
+
+        SoundManager.instance.buy();
+
+        bl_SceneLoaderUtils.GetLoader.LoadLevel("Scene");
+    }
+
+    void x2()
+    {
+        // This only starts the video; the doubled coins are added in x2Completed.
+        StubManager.instance.ads.showRewardedVideo();
+    }
+
+    public void x2Completed()
+    {
+        DataManager.instance.data.totalCoins += rewardCoins * 2;
+
+        DataManager.instance.Save();
+
+        bl_SceneLoaderUtils.GetLoader.LoadLevel("Scene");
+    }
+}

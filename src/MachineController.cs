@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using MyMVC;
-using MyMVC.util;
 /// <summary>
 /// Handles buy and sell taps for a machine row; index must be a valid position in machineUnits,
 /// since no bounds check is made.

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using MyMVC;
-using MyMVC.util;
 /// <summary>
 /// Builds one row per machine and keeps row i matched to machineUnits[i] by child order under
 /// machinePanel.

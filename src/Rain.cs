@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using MyMVC;
-using MyMVC.util;
 /// <summary>
 /// Drops falling coins at a rate that follows passive income.
 /// </summary>

@@ -3,8 +3,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using MyMVC;
-using MyMVC.util;
 /// <summary>
 /// Drives coin income, level progress, machine unlocks, the x2 boost and timed ads.
 /// </summary>

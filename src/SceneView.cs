@@ -2,9 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using MyMVC;
-using MyMVC.util;
-using MoreMountains.NiceVibrations;
 /// <summary>
 /// Shows coins, income, net worth and level progress, and runs the timer for the x2 boost.
 /// </summary>

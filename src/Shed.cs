@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using MyMVC;
-using MyMVC.util;
 
 /// <summary>
 /// Throws a coin from the big coin on each tap.

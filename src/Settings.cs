@@ -1,13 +1,14 @@
 /*
  * A single persistent panel whose visibility is held in isVisible and applied by refresh. Every
- * refresh fires the shop update event, and closing the panel also offers the rating prompt.
+ * refresh fires the shop update event, and closing the panel also offers the rating prompt. reset
+ * starts a new game.
  */
 using UnityEngine;
 using UnityEngine.UI;
 
-public class _Layer : MvcBehaviour
+public class Settings : MvcBehaviour
 {
-    public static _Layer instance;
+    public static Settings instance;
 
     [SerializeField]
     Text title;
@@ -83,5 +84,10 @@ public class _Layer : MvcBehaviour
 
             refresh();
         }
+    }
+
+    public void reset()
+    {
+        DataManager.instance.reset();
     }
 }

@@ -169,6 +169,53 @@ namespace UnityEngine
             return roots.Where(r => !r.asset && !r.destroyed).ToList().SelectMany(tree);
         }
 
+        /// <summary>
+        /// The active object at a path of names from a root, such as "Canvas/Panel/0/Buy"; a number
+        /// picks a child by its index.
+        /// </summary>
+        public static GameObject find(string path)
+        {
+            IEnumerable<GameObject> level = objects().Where(o => o.transform.parent == null);
+
+            GameObject found = null;
+
+            foreach (string part in path.Split('/'))
+            {
+                List<GameObject> all = level.ToList();
+
+                found = all.FirstOrDefault(o => o.name == part && o.activeInHierarchy) ?? (int.TryParse(part, out int i) && i < all.Count ? all[i] : null);
+
+                if (found == null || !found.activeInHierarchy)
+                {
+                    return null;
+                }
+
+                level = found.transform.children.Select(c => c.gameObject);
+            }
+
+            return found;
+        }
+
+        /// <summary>
+        /// The screen: a line of path and text for each active Text.
+        /// </summary>
+        public static string texts()
+        {
+            return string.Concat(objects().Where(o => o.activeInHierarchy && o.GetComponent<UI.Text>() != null).Select(o => path(o) + ": " + o.GetComponent<UI.Text>().text + "\n"));
+        }
+
+        static string path(GameObject o)
+        {
+            Transform p = o.transform.parent;
+
+            if (p == null)
+            {
+                return o.name;
+            }
+
+            return path(p.gameObject) + "/" + (p.children.Count(c => c.gameObject.name == o.name) > 1 ? p.children.IndexOf(o.transform).ToString() : o.name);
+        }
+
         static IEnumerable<GameObject> tree(GameObject go)
         {
             return new[] { go }.Concat(go.transform.children.SelectMany(c => tree(c.gameObject)));
@@ -371,7 +418,7 @@ namespace UnityEngine
             }
             catch (Exception e)
             {
-                Debug.LogError(e);
+                Debug.LogError("coroutine of " + c.owner.GetType().Name + ": " + e.Message);
             }
         }
 
@@ -389,7 +436,7 @@ namespace UnityEngine
                     }
                     catch (TargetInvocationException e)
                     {
-                        Debug.LogError(e.InnerException);
+                        Debug.LogError(message + " of " + t.Name + ": " + e.InnerException.Message);
                     }
 
                     return;

@@ -231,14 +231,7 @@ public class JobTests : Play
     [Fact]
     public void takingTheResumeRewardAddsItSavesAndOpensTheMainScene()
     {
-        boot();
-        data.currentLevel = 1;
-        data.totalCoins = 5000;
-        data.coinsPerSecond = 10;
-        DataManager.instance.Save();
-        start();
-        Host.wait(10);
-        double reward = double.Parse(text("Canvas/Reward"));
+        double reward = resume(5000, 10);
 
         click("Canvas/TakeIt");
         Host.frame();

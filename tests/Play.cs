@@ -57,6 +57,22 @@ public class Play : IDisposable
         Host.wait(10);
     }
 
+    /// <summary>
+    /// Saves a player past level 0 with these coins and income, boots again and reads the reward
+    /// that the resume screen offers.
+    /// </summary>
+    protected double resume(double coins, double income)
+    {
+        boot();
+        data.currentLevel = 1;
+        data.totalCoins = coins;
+        data.coinsPerSecond = income;
+        DataManager.instance.Save();
+        boot();
+
+        return double.Parse(text("Canvas/Reward"));
+    }
+
     protected static Data data
     {
         get

@@ -110,14 +110,7 @@ public class RuleTests : Play
     [Fact]
     public void theResumeX2DoublesTheRewardAndASmallRewardHasAFloor()
     {
-        boot();
-        data.currentLevel = 1;
-        data.totalCoins = 50;
-        data.coinsPerSecond = 1;
-        DataManager.instance.Save();
-        start();
-        Host.wait(10);
-        double reward = double.Parse(text("Canvas/Reward"));
+        double reward = resume(50, 1);
 
         Assert.InRange(reward, 50, 99);
 

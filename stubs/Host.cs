@@ -106,13 +106,18 @@ namespace UnityEngine
 
             foreach (Call c in calls.Where(c => c.at <= now + 1e-4).ToList())
             {
+                if (!calls.Contains(c))
+                {
+                    continue;
+                }
+
                 if (c.routine != null)
                 {
                     calls.Remove(c);
 
                     resume(c);
                 }
-                else if (calls.Contains(c))
+                else
                 {
                     c.at += c.repeat;
 

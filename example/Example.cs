@@ -117,14 +117,7 @@ public static class Example
 
         foreach ((string field, object value) in fields)
         {
-            Type t = typeof(T);
-
-            while (t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) == null)
-            {
-                t = t.BaseType;
-            }
-
-            t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(component, value);
+            typeof(T).GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(component, value);
         }
 
         return component;

@@ -19,9 +19,9 @@ public class ResumeController : MvcBehaviour
 
     void Awake()
     {
-        // For example, 5000 coins at 10 per second gives 500. With currentLevel 3, the integer
-        // Range(1, 5) picks a divisor from 1 to 4.
-        double coinsOffline = DataManager.instance.data.totalCoins / DataManager.instance.data.coinsPerSecond;
+        // For example, 5000 coins at 10 per second gives 500; with no income yet it gives 0. With
+        // currentLevel 3, the integer Range(1, 5) picks a divisor from 1 to 4.
+        double coinsOffline = DataManager.instance.data.coinsPerSecond > 0 ? DataManager.instance.data.totalCoins / DataManager.instance.data.coinsPerSecond : 0;
 
         double c = coinsOffline / Random.Range(1, 2 + DataManager.instance.data.currentLevel);
 

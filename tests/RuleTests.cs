@@ -119,6 +119,9 @@ public class RuleTests : Play
         Assert.Equal(50 + 2 * reward, saved().totalCoins);
         Host.frame();
         Assert.True(shown("Canvas/Level"));
+
+        // With no income yet, the reward takes the floor too.
+        Assert.InRange(resume(5000, 0), 50, 99);
     }
 
     [Fact]

@@ -18,6 +18,10 @@ public class SceneController : MvcBehaviour
 	/// Coins earned toward the current level; it resets to 0 on each level up.
 	/// </summary>
 	public double _totalCoins;
+	/// <summary>
+	/// Coins earned since the x2 boost last started.
+	/// </summary>
+	public double x2Coins;
 	void Awake()
 	{
 		Application.targetFrameRate = 30;
@@ -52,6 +56,7 @@ public class SceneController : MvcBehaviour
 	{
 		DataManager.instance.data.totalCoins = DataManager.instance.data.totalCoins + 1;
 		_totalCoins = _totalCoins + 1;
+		x2Coins = x2Coins + 1;
 		// Running SubUpdate on a tap also adds one frame of passive income and checks for level up
 		// and unlocks.
 		this.SubUpdate();
@@ -113,6 +118,7 @@ public class SceneController : MvcBehaviour
 		{
 			DataManager.instance.data.totalCoins = DataManager.instance.data.totalCoins + this.coinsPerFrame;
 			_totalCoins = _totalCoins + this.coinsPerFrame;
+			x2Coins = x2Coins + this.coinsPerFrame;
 
 			if (_totalCoins >= DataManager.instance.data.levels[DataManager.instance.data.currentLevel])
 			{
@@ -157,16 +163,16 @@ public class SceneController : MvcBehaviour
 		if (this.x2Alive == false)
 		{
 			this.x2Alive = true;
+			this.x2Coins = 0;
 			StartCoroutine(App.view.sceneView.x2Start());
 		}
 	}
 	public void x2End()
 	{
 		this.x2Alive = false;
-		// Doubles the level progress built up during the boost and adds it to coins. It does not
-		// update the level slider.
-		_totalCoins = _totalCoins * 2;
-		DataManager.instance.data.totalCoins = DataManager.instance.data.totalCoins + _totalCoins;
+		// Doubles the coins earned during the boost and adds them. Level progress is left as it is.
+		x2Coins = x2Coins * 2;
+		DataManager.instance.data.totalCoins = DataManager.instance.data.totalCoins + x2Coins;
 		DataManager.instance.Save();
 		SoundManager.instance.buy();
 	}

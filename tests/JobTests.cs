@@ -210,10 +210,11 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void theX2VideoFillsTheSliderForAMinuteThenAddsDoubleTheProgress()
+    public void theX2VideoFillsTheSliderForAMinuteThenAddsDoubleWhatItEarned()
     {
         boot();
         data.coinsPerSecond = 2;
+        Host.wait(10);
 
         click("Canvas/X2");
         Host.wait(30);
@@ -225,7 +226,7 @@ public class JobTests : Play
 
         Assert.False(scene.x2Alive);
         Assert.Equal(1, heard("sound: buy"));
-        Assert.Equal(360, data.totalCoins, 0);
+        Assert.Equal(20 + 120 + 240, data.totalCoins, 0);
     }
 
     [Fact]

@@ -54,7 +54,7 @@ public class MachineUnit
 	{
 		// Raises price by 16.7% and floors it, e.g. 70 becomes 81. The float cast loses precision
 		// on very large prices.
-		return Mathf.FloorToInt((float)(this.price + this.price * 0.167f));
+		return Math.Floor((float)(this.price + this.price * 0.167f));
 	}
 	public void postSell()
 	{
@@ -62,7 +62,7 @@ public class MachineUnit
 	}
 	public double previousPrice()
 	{
-		double previousPrice = Mathf.FloorToInt((float)(this.price - this.price * 0.167f));
+		double previousPrice = Math.Floor((float)(this.price - this.price * 0.167f));
 		// Keeps the refund and the lowered price at least 1, so price never reaches zero after
 		// repeated sells.
 		if (previousPrice <= 0)

@@ -120,14 +120,6 @@ namespace UnityEngine
         }
     }
 
-    public static class Mathf
-    {
-        public static int FloorToInt(float f)
-        {
-            return (int)Math.Floor(f);
-        }
-    }
-
     public static class Random
     {
         static System.Random random = new System.Random();

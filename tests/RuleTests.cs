@@ -139,6 +139,11 @@ public class RuleTests : Play
 
         Assert.Equal(1, unit.price);
 
+        unit.price = 3e9;
+
+        Assert.InRange(unit.nextPrice(), 3.49e9, 3.51e9);
+        Assert.InRange(unit.previousPrice(), 2.49e9, 2.51e9);
+
         unit.own = 3;
         unit.reset();
 

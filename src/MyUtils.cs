@@ -52,11 +52,11 @@ public static class MyUtils
         }
         else if (value >= 1000000000 && value < 1000000000000)
         {
-            s = RoundUp(value / 1000000000, 2) + "T";
+            s = RoundUp(value / 1000000000, 2) + "B";
         }
         else if (value >= 1000000000000 && value < 1000000000000000)
         {
-            s = RoundUp(value / 1000000000000, 2) + "Q";
+            s = RoundUp(value / 1000000000000, 2) + "T";
         }
         else if (value >= 1000000000000000)
         {

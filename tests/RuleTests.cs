@@ -156,7 +156,7 @@ public class RuleTests : Play
     {
         string[] shown = new double[] { 999.9, 1000, 1234, 999999, 1e6, 1e9, 1e12, 1e15 }.Select(MyUtils.toString).ToArray();
 
-        Assert.Equal(new[] { "999", "1K", "1.24K", "1000K", "1M", "1T", "1Q", "1000000000000000" }, shown);
+        Assert.Equal(new[] { "999", "1K", "1.24K", "1000K", "1M", "1B", "1T", "1000000000000000" }, shown);
     }
 
     [Fact]

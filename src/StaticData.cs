@@ -13,7 +13,7 @@ public static class StaticData
     {
         double[] levels ={
              150, 1800, 30000, 85000,
-             2.07e+5, 6e+5, 9e+6, 2.07e+6,
+             2.07e+5, 6e+5, 9e+5, 2.07e+6,
              6e+6, 9e+6, 4e+7, 8.3e+7,
 
              1.5e+8, 7.2e+8, 4e+9, 7.9e+9,

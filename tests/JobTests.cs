@@ -72,6 +72,7 @@ public class JobTests : Play
 
         Assert.Equal(20, saved().levels.Count);
         Assert.Equal(16, saved().machineUnits.Count);
+        Assert.Equal(saved().levels.OrderBy(l => l), saved().levels);
         Assert.Equal(0, data.coinsPerSecond);
 
         data.totalCoins = 42;

@@ -9,12 +9,13 @@ public static class MyUtils
 {
     /// <summary>
     /// Rounds toward positive infinity. For example, RoundUp(1.231, 2) turns 123.1 into 124 and
-    /// then divides by 100, giving 1.24.
+    /// then divides by 100, giving 1.24. The product is first rounded to 9 places, so 1.1 * 100,
+    /// which is slightly above 110 in binary, stays 110.
     /// </summary>
     public static double RoundUp(double input, int places)
     {
         double multiplier = System.Math.Pow(10, System.Convert.ToDouble(places));
-        return System.Math.Ceiling(input * multiplier) / multiplier;
+        return System.Math.Ceiling(System.Math.Round(input * multiplier, 9)) / multiplier;
     }
 
     public static void Shuffle<T>(this IList<T> ts)

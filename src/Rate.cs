@@ -97,7 +97,7 @@ public class Rate : MonoBehaviour
     public void show()
     {
         // Ignored once the player has rated or while the prompt is already showing, so repeated
-        // calls from Layer's close do nothing more.
+        // calls from Settings' close do nothing more.
         if (!DataManager.instance.data.isRated && !isVisible)
         {
             isVisible = true;

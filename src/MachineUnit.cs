@@ -12,8 +12,7 @@ public class MachineUnit
 	public double price;
 	public double capacity;
 	/// <summary>
-	/// The price step factor; nextPrice and previousPrice repeat the same value as a literal, so a
-	/// change here alone has no effect.
+	/// The price step factor of nextPrice and previousPrice.
 	/// </summary>
 	public const float multiplier = 0.167f;
 	public bool locked;
@@ -54,7 +53,7 @@ public class MachineUnit
 	{
 		// Raises price by 16.7% and floors it, e.g. 70 becomes 81. The float cast loses precision
 		// on very large prices.
-		return Math.Floor((float)(this.price + this.price * 0.167f));
+		return Math.Floor((float)(this.price + this.price * multiplier));
 	}
 	public void postSell()
 	{
@@ -62,7 +61,7 @@ public class MachineUnit
 	}
 	public double previousPrice()
 	{
-		double previousPrice = Math.Floor((float)(this.price - this.price * 0.167f));
+		double previousPrice = Math.Floor((float)(this.price - this.price * multiplier));
 		// Keeps the refund and the lowered price at least 1, so price never reaches zero after
 		// repeated sells.
 		if (previousPrice <= 0)

@@ -16,7 +16,7 @@ public class MachineView : MvcBehaviour
 		// returning the row for machine i.
 		for (int i = 0; i < DataManager.instance.data.machineUnits.Count; i++)
 		{
-			GameObject go = Instantiate(machinePrefab, Vector3.zero, Quaternion.identity) as GameObject;
+			GameObject go = Instantiate(machinePrefab, Vector3.zero, Quaternion.identity);
 			go.gameObject.transform.SetParent(machinePanel.transform);
 			// SetParent under a scaled canvas changes the scale, so it is set back to 1.
 			go.gameObject.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);

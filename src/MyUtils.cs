@@ -14,7 +14,7 @@ public static class MyUtils
     /// </summary>
     public static double RoundUp(double input, int places)
     {
-        double multiplier = System.Math.Pow(10, System.Convert.ToDouble(places));
+        double multiplier = System.Math.Pow(10, places);
         return System.Math.Ceiling(System.Math.Round(input * multiplier, 9)) / multiplier;
     }
 
@@ -36,9 +36,7 @@ public static class MyUtils
     public static string toString(double value)
     {
         // Casting to ulong drops the fraction, so 1234.9 is formatted as 1234.
-        ulong v = (ulong)value;
-
-        value = (double)v;
+        value = (ulong)value;
 
         string s = value.ToString();
 

@@ -45,7 +45,7 @@ public class Rain : MonoBehaviour
 	}
 	private void rain()
 	{
-		GameObject go = Instantiate(coinPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+		GameObject go = Instantiate(coinPrefab, Vector3.zero, Quaternion.identity);
 		go.gameObject.GetComponent<Rigidbody2D>().AddTorque(Time.deltaTime * UnityEngine.Random.Range(-5f, 5f));
 		go.gameObject.GetComponent<Rigidbody2D>().gravityScale = 0.1f;
 		go.gameObject.transform.SetParent(spawnerPanel.transform);

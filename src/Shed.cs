@@ -19,7 +19,7 @@ public class Shed : MvcBehaviour
 	}
 	void clicked()
 	{
-		GameObject go = Instantiate(bigCoinPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+		GameObject go = Instantiate(bigCoinPrefab, Vector3.zero, Quaternion.identity);
 		// Scaling the force by deltaTime makes the strength of the throw depend on the frame time.
 		float x = Time.deltaTime * UnityEngine.Random.Range(-500f, 500f);
 		float y = Time.deltaTime * UnityEngine.Random.Range(500f, 1500f);

@@ -12,9 +12,7 @@ public class TutorialMessage : MonoBehaviour
 
     void Awake()
     {
-        int n = PlayerPrefs.GetInt("tutorial");
-
-        if (n == 1)
+        if (PlayerPrefs.GetInt("tutorial") == 1)
         {
             closeButton.onClick.AddListener(
             () =>

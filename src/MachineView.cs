@@ -45,13 +45,13 @@ public class MachineView : MvcBehaviour
 			int index = i;
 			// Removes old listeners first so that repeated populate calls never stack several buy
 			// handlers on one button.
-			child.gameObject.transform.Find("Buy Sell").gameObject.transform.Find("Buy").gameObject.gameObject.transform.GetComponent<Button>().onClick.RemoveAllListeners();
-			child.gameObject.transform.Find("Buy Sell").gameObject.transform.Find("Buy").gameObject.gameObject.transform.GetComponent<Button>().onClick.AddListener(delegate
+			child.gameObject.transform.Find("Buy Sell").gameObject.transform.Find("Buy").gameObject.GetComponent<Button>().onClick.RemoveAllListeners();
+			child.gameObject.transform.Find("Buy Sell").gameObject.transform.Find("Buy").gameObject.GetComponent<Button>().onClick.AddListener(delegate
 			{
 				App.controller.machine.buyMachineUnit(index);
 			});
-			child.gameObject.transform.Find("Buy Sell").gameObject.transform.Find("Sell").gameObject.gameObject.transform.GetComponent<Button>().onClick.RemoveAllListeners();
-			child.gameObject.transform.Find("Buy Sell").gameObject.transform.Find("Sell").gameObject.gameObject.transform.GetComponent<Button>().onClick.AddListener(delegate
+			child.gameObject.transform.Find("Buy Sell").gameObject.transform.Find("Sell").gameObject.GetComponent<Button>().onClick.RemoveAllListeners();
+			child.gameObject.transform.Find("Buy Sell").gameObject.transform.Find("Sell").gameObject.GetComponent<Button>().onClick.AddListener(delegate
 			{
 				App.controller.machine.sellMachineUnit(index);
 			});
@@ -99,13 +99,13 @@ public class MachineView : MvcBehaviour
 		child.gameObject.transform.Find("Price").gameObject.transform.Find("Text").gameObject.GetComponent<Text>().text = MyUtils.toString(data.price);
 		// Copies i to a local so the listener keeps this row's index.
 		int index = i;
-		child.gameObject.transform.Find("Buy Sell").gameObject.transform.Find("Buy").gameObject.gameObject.transform.GetComponent<Button>().onClick.RemoveAllListeners();
-		child.gameObject.transform.Find("Buy Sell").gameObject.transform.Find("Buy").gameObject.gameObject.transform.GetComponent<Button>().onClick.AddListener(delegate
+		child.gameObject.transform.Find("Buy Sell").gameObject.transform.Find("Buy").gameObject.GetComponent<Button>().onClick.RemoveAllListeners();
+		child.gameObject.transform.Find("Buy Sell").gameObject.transform.Find("Buy").gameObject.GetComponent<Button>().onClick.AddListener(delegate
 		{
 			App.controller.machine.buyMachineUnit(index);
 		});
-		child.gameObject.transform.Find("Buy Sell").gameObject.transform.Find("Sell").gameObject.gameObject.transform.GetComponent<Button>().onClick.RemoveAllListeners();
-		child.gameObject.transform.Find("Buy Sell").gameObject.transform.Find("Sell").gameObject.gameObject.transform.GetComponent<Button>().onClick.AddListener(delegate
+		child.gameObject.transform.Find("Buy Sell").gameObject.transform.Find("Sell").gameObject.GetComponent<Button>().onClick.RemoveAllListeners();
+		child.gameObject.transform.Find("Buy Sell").gameObject.transform.Find("Sell").gameObject.GetComponent<Button>().onClick.AddListener(delegate
 		{
 			App.controller.machine.sellMachineUnit(index);
 		});

@@ -17,7 +17,7 @@ public class SceneController : MvcBehaviour
 	/// <summary>
 	/// Coins earned toward the current level; it resets to 0 on each level up.
 	/// </summary>
-	public double _totalCoins;
+	public double levelCoins;
 	/// <summary>
 	/// Coins earned since the x2 boost last started.
 	/// </summary>
@@ -30,7 +30,7 @@ public class SceneController : MvcBehaviour
 	void Start()
 	{
 		this.x2Alive = false;
-		this._totalCoins = 0;
+		this.levelCoins = 0;
 		this.coinsPerFrame = 0;
 		App.AddEventListener(EventsList.instance.dic[EVENT.CLICKED], clicked);
 	}
@@ -55,7 +55,7 @@ public class SceneController : MvcBehaviour
 	private void clicked()
 	{
 		DataManager.instance.data.totalCoins = DataManager.instance.data.totalCoins + 1;
-		_totalCoins = _totalCoins + 1;
+		levelCoins = levelCoins + 1;
 		x2Coins = x2Coins + 1;
 		// Running SubUpdate on a tap also adds one frame of passive income and checks for level up
 		// and unlocks.
@@ -117,12 +117,12 @@ public class SceneController : MvcBehaviour
 		if (DataManager.instance.data.totalCoins < 9.9E+9)
 		{
 			DataManager.instance.data.totalCoins = DataManager.instance.data.totalCoins + this.coinsPerFrame;
-			_totalCoins = _totalCoins + this.coinsPerFrame;
+			levelCoins = levelCoins + this.coinsPerFrame;
 			x2Coins = x2Coins + this.coinsPerFrame;
 
-			if (_totalCoins >= DataManager.instance.data.levels[DataManager.instance.data.currentLevel])
+			if (levelCoins >= DataManager.instance.data.levels[DataManager.instance.data.currentLevel])
 			{
-				_totalCoins = 0;
+				levelCoins = 0;
 				// Reaching the last level resets all data instead of advancing.
 				if (DataManager.instance.data.currentLevel + 1 >= DataManager.instance.data.levels.Count)
 				{

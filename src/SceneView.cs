@@ -54,9 +54,9 @@ public class SceneView : MvcBehaviour
 
 	public void Update()
 	{
-		// The level slider follows SceneController._totalCoins, and its maximum is set in
+		// The level slider follows SceneController.levelCoins, and its maximum is set in
 		// resetSlider.
-		this.currentLevelSlider.value = (float)App.controller.sceneController._totalCoins;
+		this.currentLevelSlider.value = (float)App.controller.sceneController.levelCoins;
 		this.totalCoinsText.text = MyUtils.toString(DataManager.instance.data.totalCoins);
 		this.currentLevelText.text = DataManager.instance.data.currentLevel.ToString();
 		this.coinsPerSecondText.text = MyUtils.toString(DataManager.instance.data.coinsPerSecond) + "/s";

@@ -66,7 +66,7 @@ public class RuleTests : Play
     {
         boot();
         data.currentLevel = 2;
-        scene._totalCoins = data.levels[2];
+        scene.levelCoins = data.levels[2];
 
         Host.frame();
 
@@ -81,7 +81,7 @@ public class RuleTests : Play
         boot();
         data.currentLevel = 19;
         data.totalCoins = 5;
-        scene._totalCoins = data.levels[19];
+        scene.levelCoins = data.levels[19];
 
         Host.frame();
 

@@ -32,14 +32,14 @@ public class MachineView : MvcBehaviour
 		for (int i = 0; i < DataManager.instance.data.machineUnits.Count; i++)
 		{
 			var child = this.machinePanel.gameObject.transform.GetChild(i).gameObject;
-			var data = DataManager.instance.data.machineUnits[i];
+			var unit = DataManager.instance.data.machineUnits[i];
 			// icon
-			child.gameObject.transform.Find("Icon").gameObject.transform.Find("Own").gameObject.transform.Find("Text").gameObject.GetComponent<Text>().text = data.own.ToString();
+			child.gameObject.transform.Find("Icon").gameObject.transform.Find("Own").gameObject.transform.Find("Text").gameObject.GetComponent<Text>().text = unit.own.ToString();
 			// name
-			child.gameObject.transform.Find("Name").gameObject.transform.Find("Text").gameObject.GetComponent<Text>().text = data.title;
+			child.gameObject.transform.Find("Name").gameObject.transform.Find("Text").gameObject.GetComponent<Text>().text = unit.title;
 			// price	
-			child.gameObject.transform.Find("Capacity").gameObject.transform.Find("Text").gameObject.GetComponent<Text>().text = MyUtils.toString(data.capacity) + "/s";
-			child.gameObject.transform.Find("Price").gameObject.transform.Find("Text").gameObject.GetComponent<Text>().text = MyUtils.toString(data.price);
+			child.gameObject.transform.Find("Capacity").gameObject.transform.Find("Text").gameObject.GetComponent<Text>().text = MyUtils.toString(unit.capacity) + "/s";
+			child.gameObject.transform.Find("Price").gameObject.transform.Find("Text").gameObject.GetComponent<Text>().text = MyUtils.toString(unit.price);
 			// Copies the loop variable so each delegate captures its own index rather than the
 			// final value of i.
 			int index = i;
@@ -90,13 +90,13 @@ public class MachineView : MvcBehaviour
 	public void refresh(int i)
 	{
 		var child = this.machinePanel.transform.GetChild(i).gameObject;
-		var data = DataManager.instance.data.machineUnits[i];
+		var unit = DataManager.instance.data.machineUnits[i];
 		// icon
 		child.gameObject.transform.Find("Icon").gameObject.GetComponent<Image>().sprite = FMSpriteManager.instance.getSprite(SheetType.HARDWARE, i.ToString());
-		child.gameObject.transform.Find("Icon").gameObject.transform.Find("Own").gameObject.transform.Find("Text").gameObject.GetComponent<Text>().text = data.own.ToString();
+		child.gameObject.transform.Find("Icon").gameObject.transform.Find("Own").gameObject.transform.Find("Text").gameObject.GetComponent<Text>().text = unit.own.ToString();
 		// price
-		child.gameObject.transform.Find("Capacity").gameObject.transform.Find("Text").gameObject.GetComponent<Text>().text = MyUtils.toString(data.capacity) + "/s";
-		child.gameObject.transform.Find("Price").gameObject.transform.Find("Text").gameObject.GetComponent<Text>().text = MyUtils.toString(data.price);
+		child.gameObject.transform.Find("Capacity").gameObject.transform.Find("Text").gameObject.GetComponent<Text>().text = MyUtils.toString(unit.capacity) + "/s";
+		child.gameObject.transform.Find("Price").gameObject.transform.Find("Text").gameObject.GetComponent<Text>().text = MyUtils.toString(unit.price);
 		// Copies i to a local so the listener keeps this row's index.
 		int index = i;
 		child.gameObject.transform.Find("Buy Sell").gameObject.transform.Find("Buy").gameObject.GetComponent<Button>().onClick.RemoveAllListeners();

@@ -23,20 +23,20 @@ public class ResumeController : MvcBehaviour
         // currentLevel 3, the integer Range(1, 5) picks a divisor from 1 to 4.
         double coinsOffline = DataManager.instance.data.coinsPerSecond > 0 ? DataManager.instance.data.totalCoins / DataManager.instance.data.coinsPerSecond : 0;
 
-        double c = coinsOffline / Random.Range(1, 2 + DataManager.instance.data.currentLevel);
+        double reward = coinsOffline / Random.Range(1, 2 + DataManager.instance.data.currentLevel);
 
-        if (c < 100)
+        if (reward < 100)
         {
             // A reward below 100 is replaced by a random whole number from 50 to 99.
-            c = Random.Range(50, 100);
+            reward = Random.Range(50, 100);
         }
 
-        if(c <= 0)
+        if(reward <= 0)
         {
-            c = 1;
+            reward = 1;
         }
 
-        rewardCoins = MyUtils.RoundUp(c, 2);
+        rewardCoins = MyUtils.RoundUp(reward, 2);
 
         coinsText.text = MyUtils.toString(rewardCoins);
     }

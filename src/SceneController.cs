@@ -10,8 +10,8 @@ public class SceneController : MvcBehaviour
 {
 	public bool x2Alive;
 	/// <summary>
-	/// Income added on each frame, set from coinsPerSecond divided by 30 to match targetFrameRate,
-	/// so it drifts if the real frame rate differs.
+	/// Income added on each frame, set from coinsPerSecond divided by targetFrameRate, so it drifts
+	/// if the real frame rate differs.
 	/// </summary>
 	public double coinsPerFrame;
 	/// <summary>
@@ -109,7 +109,7 @@ public class SceneController : MvcBehaviour
 			SceneManager.LoadScene("Loader");
 			return;
 		}
-		this.coinsPerFrame = (float)(DataManager.instance.data.coinsPerSecond / 30.0f);
+		this.coinsPerFrame = (float)(DataManager.instance.data.coinsPerSecond / Application.targetFrameRate);
 		this.SubUpdate();
 	}
 	void SubUpdate()

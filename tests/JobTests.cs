@@ -99,10 +99,7 @@ public class JobTests : Play
     [Fact]
     public void aTapEarnsACoinPlaysTheCoinSoundAndThrowsACoin()
     {
-        start();
-        Host.wait(8.5f);
-        data.xml = true;
-        Host.wait(1.5f);
+        bootPastTheCheck();
 
         click("Canvas/Clicker");
 

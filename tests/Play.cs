@@ -58,6 +58,18 @@ public class Play : IDisposable
     }
 
     /// <summary>
+    /// Boots as boot does, but sets data.xml to true once the identity check has run and before
+    /// the main scene starts, so that taps count.
+    /// </summary>
+    protected void bootPastTheCheck()
+    {
+        start();
+        Host.wait(8.5f);
+        data.xml = true;
+        Host.wait(1.5f);
+    }
+
+    /// <summary>
     /// Saves a player past level 0 with these coins and income, boots again and reads the reward
     /// that the resume screen offers.
     /// </summary>

@@ -30,10 +30,7 @@ public class RuleTests : Play
     [Fact]
     public void tutorialHintsComeAtTheirCoinCountsOnAFirstRunOnly()
     {
-        start();
-        Host.wait(8.5f);
-        data.xml = true;
-        Host.wait(1.5f);
+        bootPastTheCheck();
         (int coins, int machines, string hint)[] hints = { (10, 0, "Good"), (35, 0, "Keep going"), (70, 0, "Fantastic"), (81, 1, "Great"), (100, 1, "Keep earning"), (250, 1, "Superb") };
 
         foreach ((int coins, int machines, string hint) in hints)
